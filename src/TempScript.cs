@@ -5,8 +5,8 @@ public class TempScript : MonoBehaviour
 {
     public Text timer;
     float time;
-    public bool isStartColliderHit;
-    public bool isFinishColliderHit;
+    public static bool isStartColliderHit;
+    public static bool isFinishColliderHit;
 
     private void Start()
     {
