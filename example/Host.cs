@@ -39,7 +39,7 @@ public class Host
 	public bool Run(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		string scene = SceneManager.GetActiveScene().name;
+		Dictionary<string, Action<int>> sceneButtons = buttons;
 		try
 		{
 			if (words.Length > 0)
@@ -49,7 +49,7 @@ public class Host
 		{
 			Console.WriteLine("error: " + e.Message);
 		}
-		if (SceneManager.GetActiveScene().name != scene)
+		if (buttons != sceneButtons)
 			Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
 		return !Engine.quit;
 	}
@@ -114,12 +114,14 @@ public class Host
 	/// <summary>A collider of the given name enters the trigger OBJECT, or collides with it.</summary>
 	void Touch(string[] words)
 	{
-		GameObject target = words.Length > 2 ? Find(words[1]) : null;
-		if (target == null)
+		if (words.Length < 3)
 		{
 			Console.WriteLine("usage: " + words[0] + " OBJECT COLLIDER");
 			return;
 		}
+		GameObject target = Find(words[1]);
+		if (target == null)
+			return;
 		Collider collider = new GameObject(words[2]).AddComponent<Collider>();
 		bool received = words[0] == "enter"
 			? target.SendMessage("OnTriggerEnter", collider)

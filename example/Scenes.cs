@@ -120,6 +120,8 @@ public static class Scenes
 		Nodes(Node(achievements, "VehiclesAchievement", "VehiclesAchievement"), Enumerable.Range(1, CommonFunctionalities.maxVehicleIndex).Select(CommonFunctionalities.GetVehicleName).ToArray());
 		Nodes(Node(achievements, "LocationsAchievement", "LocationsAchievement"), locationNames);
 		Nodes(Node(complete, "PanelCongratsScreens", active: false), "1", "2", "3", "4");
+		foreach (Transform image in achievements.GetComponentsInChildren<Transform>().Where(t => t.name.EndsWith("Achievement")).SelectMany(t => t.Cast<Transform>()))
+			image.gameObject.SetActive(false);
 
 		GameObject loading = Node(null, "LoadingCanvas");
 		Texts(loading, "loadingSliderText");

@@ -51,6 +51,7 @@ namespace UnityEngine
 		public static void Frame(float step)
 		{
 			Time.deltaTime = step * Time.timeScale;
+			Input.NextFrame();
 			List<Component> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
 			foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>())
 			{
@@ -78,7 +79,6 @@ namespace UnityEngine
 				FlushDestroyed();
 			routines.AddRange(newRoutines);
 			newRoutines.Clear();
-			Input.EndFrame();
 		}
 
 		/// <summary>Loads a scene of the build list at once, as the player does at its start.</summary>

@@ -34,7 +34,7 @@ namespace UnityEngine
 			return up.Contains(key);
 		}
 
-		internal static void EndFrame()
+		internal static void NextFrame()
 		{
 			up = released;
 			released = new HashSet<KeyCode>();
