@@ -52,6 +52,8 @@ namespace UnityEngine
 		{
 			Time.deltaTime = step * Time.timeScale;
 			Input.NextFrame();
+			routines.AddRange(newRoutines);
+			newRoutines.Clear();
 			List<Component> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
 			foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>())
 			{
@@ -77,8 +79,6 @@ namespace UnityEngine
 			FlushDestroyed();
 			if (SceneManager.LoadPending())
 				FlushDestroyed();
-			routines.AddRange(newRoutines);
-			newRoutines.Clear();
 		}
 
 		/// <summary>Loads a scene of the build list at once, as the player does at its start.</summary>
