@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (not available here): Object, Component, Behaviour and MonoBehaviour.
 // A destroyed object equals null; Destroy takes effect at the end of the frame (Engine.Frame).
-using System;
 using System.Collections;
 using System.Linq;
 using System.Reflection;
