@@ -84,8 +84,7 @@ public class FreeRoamTests
 	[Fact]
 	public void ThreadFixHoldsEmissionOneFrame()
 	{
-		using Game game = new Game();
-		game.Run("click FreeRoam", "frames 1");
+		using Game game = FreeRoam();
 		ParticleSystem[] systems = Game.Object("ThreadFix").GetComponentsInChildren<ParticleSystem>();
 		Assert.All(systems, system => Assert.False(system.enableEmission));
 		string output = game.Run("frames 1");

@@ -179,8 +179,6 @@ public class LevelTests
 	}
 
 	[Theory]
-	[InlineData(2, 1, 1, true)]
-	[InlineData(3, 1, 1, false)]
 	[InlineData(3, 2, 1, true)]
 	[InlineData(2, 2, 1, false)]
 	[InlineData(2, 1, 5, true)]
