@@ -15,8 +15,8 @@ public class Host
 {
 	public const float FrameStep = 0.1f;
 
-	/// <summary>The active scene's buttons, set by its builder: what the OnClick does, then the handler.</summary>
-	public static Dictionary<string, Action<int>> buttons = new Dictionary<string, Action<int>>();
+	/// <summary>The active scene's buttons by their objects' names, set by its builder: what the OnClick does, then the handler.</summary>
+	public static Dictionary<string, Action> buttons = new Dictionary<string, Action>();
 
 	public void Start(string saveFolder, string sceneName)
 	{
@@ -39,7 +39,7 @@ public class Host
 	public bool Run(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		Dictionary<string, Action<int>> sceneButtons = buttons;
+		Dictionary<string, Action> sceneButtons = buttons;
 		try
 		{
 			if (words.Length > 0)
@@ -60,11 +60,11 @@ public class Host
 		switch (words[0])
 		{
 			case "click":
-				Action<int> button;
-				if (words.Length > 1 && buttons.TryGetValue(words[1], out button))
-					button(words.Length > 2 ? int.Parse(words[2]) : 0);
+				string name = words.Length > 2 && words[1] == "Level" ? "Level" + words[2] : rest;
+				if (buttons.ContainsKey(name) && OnScreen(name))
+					buttons[name]();
 				else
-					Console.WriteLine("no button " + rest + " here; buttons: " + string.Join(", ", buttons.Keys));
+					Console.WriteLine(name + " is not on the screen; buttons: " + string.Join(", ", buttons.Keys.Where(OnScreen)));
 				break;
 			case "frames":
 				int count = words.Length > 1 ? int.Parse(words[1]) : 1;
@@ -73,6 +73,7 @@ public class Host
 				break;
 			case "enter":
 			case "hit":
+				Engine.StartDue();
 				Touch(words);
 				break;
 			case "key":
@@ -106,7 +107,7 @@ public class Host
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("unknown command " + words[0] + "; commands: click BUTTON [n], frames N, enter OBJECT COLLIDER, hit OBJECT COLLIDER, key K, gizmos OBJECT, show [OBJECT], quit");
+				Console.WriteLine("unknown command " + words[0] + "; commands: click BUTTON, frames N, enter OBJECT COLLIDER, hit OBJECT COLLIDER, key K, gizmos OBJECT, show [OBJECT], quit");
 				break;
 		}
 	}
@@ -129,6 +130,12 @@ public class Host
 		UnityEngine.Object.Destroy(collider.gameObject);
 		if (!received)
 			Console.WriteLine(words[1] + " does not react to " + (words[0] == "enter" ? "triggers" : "collisions"));
+	}
+
+	/// <summary>A button can be pressed only while its object is active in the hierarchy.</summary>
+	static bool OnScreen(string name)
+	{
+		return Engine.Objects.Any(o => o.name == name && o.activeInHierarchy);
 	}
 
 	/// <summary>An object of the loaded scenes by name, an active one first.</summary>

@@ -79,25 +79,29 @@ public static class Scenes
 		menu.Vehicles = Children(racers);
 		menu.Locations = Children(locations);
 
-		Host.buttons = new Dictionary<string, Action<int>>
+		Host.buttons = new Dictionary<string, Action>
 		{
-			{ "Play", n => { mainPanel.SetActive(false); vehiclePanel.SetActive(true); menu.NewGame(); } },
-			{ "VehicleLeft", n => menu.VehicleLeftButtonClick() },
-			{ "VehicleRight", n => menu.VehicleRightButtonClick() },
-			{ "VehicleBack", n => { menu.VehilceBackButtonClick(); vehiclePanel.SetActive(false); mainPanel.SetActive(true); } },
-			{ "SelectVehicle", n => menu.SelectVehicleButton() },
-			{ "LocationLeft", n => menu.LocationLeftButtonClick() },
-			{ "LocationRight", n => menu.LocationRightButtonClick() },
-			{ "LocationBack", n => { locationPanel.SetActive(false); vehiclePanel.SetActive(true); menu.LocationBackButtonClick(); } },
-			{ "SelectLocation", n => menu.SelectLocationButton() },
-			{ "Level", n => menu.LoadLevelButton(n) },
-			{ "LevelBack", n => { levelPanel.SetActive(false); locationPanel.SetActive(true); menu.LevelBackButtonClick(); } },
-			{ "UnlockOk", n => { unlockPanel.SetActive(false); menu.PlayButtonSound(); } },
-			{ "FreeRoam", n => menu.FreeRoamButton() },
-			{ "MusicOff", n => { menu.StopBGMusic(); menu.PlayButtonSound(); } },
-			{ "MusicOn", n => { menu.PlayButtonSound(); menu.PlayBGMusic(); } },
-			{ "Quit", n => menu.QuitGame() },
+			{ "Play", () => { mainPanel.SetActive(false); vehiclePanel.SetActive(true); menu.NewGame(); } },
+			{ "VehicleLeftButton", () => menu.VehicleLeftButtonClick() },
+			{ "VehicleRightButton", () => menu.VehicleRightButtonClick() },
+			{ "VehicleBack", () => { menu.VehilceBackButtonClick(); vehiclePanel.SetActive(false); mainPanel.SetActive(true); } },
+			{ "SelectVehicle", () => menu.SelectVehicleButton() },
+			{ "LocationLeftButton", () => menu.LocationLeftButtonClick() },
+			{ "LocationRightButton", () => menu.LocationRightButtonClick() },
+			{ "LocationBack", () => { locationPanel.SetActive(false); vehiclePanel.SetActive(true); menu.LocationBackButtonClick(); } },
+			{ "SelectLocation", () => menu.SelectLocationButton() },
+			{ "LevelBack", () => { levelPanel.SetActive(false); locationPanel.SetActive(true); menu.LevelBackButtonClick(); } },
+			{ "UnlockOk", () => { unlockPanel.SetActive(false); menu.PlayButtonSound(); } },
+			{ "FreeRoam", () => menu.FreeRoamButton() },
+			{ "MusicOff", () => { menu.StopBGMusic(); menu.PlayButtonSound(); } },
+			{ "MusicOn", () => { menu.PlayButtonSound(); menu.PlayBGMusic(); } },
+			{ "Quit", () => menu.QuitGame() },
 		};
+		for (int level = 1; level <= CommonFunctionalities.finalLevel; level++)
+		{
+			int id = level;
+			Host.buttons.Add("Level" + id, () => menu.LoadLevelButton(id));
+		}
 	}
 
 	/// <summary>Every level: which one is RuntimeAssetsManager's selection.</summary>
@@ -105,16 +109,20 @@ public static class Scenes
 	{
 		GameObject hud = Node(null, "RCCCanvas");
 		Texts(hud, "LocationNameInput_TM", "DriverNameInput_TM", "TextTimeInput_TM", "TotalCheckPointsInput_TM", "RemCheckPointInput_TM", "GameMessage");
-		Nodes(hud, "PauseButton_PM");
-		Nodes(Node(hud, "PauseMenuPanel"), "ResumeButton_PM", "ExitButton_PM");
+		Nodes(hud, "PauseButton_PM", "Steering");
+		Nodes(Node(hud, "PauseMenuPanel"), "ResumeButton_PM", "Restart", "MainMenu", "ExitButton_PM");
 
 		GameObject complete = Node(null, "LevelCompleteMenuCanvas");
 		Texts(complete, "DriverNameInput_CP", "VehicleNameInput_CP", "LocationNameInput_CP", "CurrentLevelInput_CP", "LocationPointsInput_CP");
-		Texts(Node(complete, "PanelSuccess", active: false), "TextYourTimeInput", "TextTotalTimeInput", "TextPointsInput", "InfoMessageText");
-		Texts(Node(complete, "PanelFail", active: false), "FailedMessageText");
+		GameObject success = Node(complete, "PanelSuccess", active: false);
+		Texts(success, "TextYourTimeInput", "TextTotalTimeInput", "TextPointsInput", "InfoMessageText");
+		Nodes(success, "Next");
+		GameObject fail = Node(complete, "PanelFail", active: false);
+		Texts(fail, "FailedMessageText");
+		Nodes(fail, "Restart", "Back");
 		GameObject achievements = Node(complete, "PanelAchievements", active: false);
 		Texts(achievements, "TextUnlockAssetInput", "TextAchievementNameInput", "TextAchievementMessageInput");
-		Nodes(achievements, "ImageAchievements");
+		Nodes(achievements, "ImageAchievements", "Next");
 		string[] locationNames = Enumerable.Range(1, CommonFunctionalities.maxLocationIndex).Select(CommonFunctionalities.GetLocationName).ToArray();
 		Nodes(Node(achievements, "LevelsAchievement", "LevelsAchievement"), locationNames.Append("LevelNumber").ToArray());
 		Nodes(Node(achievements, "VehiclesAchievement", "VehiclesAchievement"), Enumerable.Range(1, CommonFunctionalities.maxVehicleIndex).Select(CommonFunctionalities.GetVehicleName).ToArray());
@@ -151,16 +159,16 @@ public static class Scenes
 		Wire(level);
 
 		GameObject pauseMenu = level.PauseMenuPanel;
-		Host.buttons = new Dictionary<string, Action<int>>
+		Host.buttons = new Dictionary<string, Action>
 		{
-			{ "Pause", n => { pauseMenu.SetActive(true); level.PauseButton_PM.SetActive(false); level.PauseLevelButton(); } },
-			{ "Resume", n => { level.ResumeButton(); pauseMenu.SetActive(false); level.PauseButton_PM.SetActive(true); } },
-			{ "Restart", n => level.RestartLevel() },
-			{ "MainMenu", n => level.BackToMainMenuButton_OK() },
-			{ "Exit", n => level.ExitButton_OK() },
-			{ "Steering", n => level.ToggleSteeringWheel() },
-			{ "Next", n => level.NextButton() },
-			{ "Back", n => level.BackButton() },
+			{ "PauseButton_PM", () => { pauseMenu.SetActive(true); level.PauseButton_PM.SetActive(false); level.PauseLevelButton(); } },
+			{ "ResumeButton_PM", () => { level.ResumeButton(); pauseMenu.SetActive(false); level.PauseButton_PM.SetActive(true); } },
+			{ "Restart", () => level.RestartLevel() },
+			{ "MainMenu", () => level.BackToMainMenuButton_OK() },
+			{ "ExitButton_PM", () => level.ExitButton_OK() },
+			{ "Steering", () => level.ToggleSteeringWheel() },
+			{ "Next", () => level.NextButton() },
+			{ "Back", () => level.BackButton() },
 		};
 	}
 
@@ -215,16 +223,17 @@ public static class Scenes
 		Node(fixedEffect, "ThreadFixChild").AddComponent<ParticleSystem>();
 		fixedEffect.AddComponent<CFX_ShurikenThreadFix>();
 
-		Host.buttons = new Dictionary<string, Action<int>>();
+		Host.buttons = new Dictionary<string, Action>();
 	}
 
 	static void PracticeMenu()
 	{
 		MainMenuPracticeScript practice = Node(null, "MainMenuPracticeScript").AddComponent<MainMenuPracticeScript>();
-		Host.buttons = new Dictionary<string, Action<int>>
+		Nodes(null, "Play", "Quit");
+		Host.buttons = new Dictionary<string, Action>
 		{
-			{ "Play", n => practice.PlayGame() },
-			{ "Quit", n => practice.QuitGame() },
+			{ "Play", () => practice.PlayGame() },
+			{ "Quit", () => practice.QuitGame() },
 		};
 	}
 
@@ -233,7 +242,7 @@ public static class Scenes
 		Text timer = Node(null, "Timer").AddComponent<Text>();
 		Node(null, "StartCollider").AddComponent<TempScript>().timer = timer;
 		Node(null, "FinishCollider").AddComponent<TempScript>().timer = timer;
-		Host.buttons = new Dictionary<string, Action<int>>();
+		Host.buttons = new Dictionary<string, Action>();
 	}
 
 	static GameObject Node(GameObject parent, string name, string tag = "Untagged", bool active = true)

@@ -54,12 +54,7 @@ namespace UnityEngine
 			Input.NextFrame();
 			routines.AddRange(newRoutines);
 			newRoutines.Clear();
-			List<Component> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
-			foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>())
-			{
-				if (!behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
-					behaviour.StartOnce();
-			}
+			List<Component> live = StartDue();
 			foreach (Component component in live)
 			{
 				if (!component.destroyed && component.gameObject.activeInHierarchy)
@@ -79,6 +74,18 @@ namespace UnityEngine
 			FlushDestroyed();
 			if (SceneManager.LoadPending())
 				FlushDestroyed();
+		}
+
+		/// <summary>Runs the Starts that are due, as a frame begins (physics events come after them); returns the live components.</summary>
+		public static List<Component> StartDue()
+		{
+			List<Component> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
+			foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>())
+			{
+				if (!behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
+					behaviour.StartOnce();
+			}
+			return live;
 		}
 
 		/// <summary>Loads a scene of the build list at once, as the player does at its start.</summary>

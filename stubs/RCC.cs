@@ -1,5 +1,5 @@
 // Stand-in for the car-controller asset (not available here): the car's control and engine flags,
-// the shared settings and the camera that follows the player's car.
+// the shared settings (the steering mode printed when set) and the camera that follows the player's car.
 using UnityEngine;
 
 public class RCC_CarControllerV3 : MonoBehaviour
@@ -11,8 +11,18 @@ public class RCC_CarControllerV3 : MonoBehaviour
 public class RCC_Settings
 {
 	static RCC_Settings settings;
+	bool steeringWheel;
 
-	public bool useSteeringWheelForSteering;
+	/// <summary>The steering mode; each setting is printed, as the asset's UI would show it.</summary>
+	public bool useSteeringWheelForSteering
+	{
+		get { return steeringWheel; }
+		set
+		{
+			steeringWheel = value;
+			Debug.Log("steering wheel: " + (value ? "on" : "off"));
+		}
+	}
 
 	public static RCC_Settings instance
 	{

@@ -17,10 +17,10 @@ public class LevelTests
 		GameControl.Control.UnlockNextLevel(CommonFunctionalities.GetLocationName(location), level);
 		game.Run("click Play");
 		for (int i = 1; i < vehicle; i++)
-			game.Run("click VehicleRight");
+			game.Run("click VehicleRightButton");
 		game.Run("click SelectVehicle");
 		for (int i = 1; i < location; i++)
-			game.Run("click LocationRight");
+			game.Run("click LocationRightButton");
 		game.Run("click SelectLocation", "click Level " + level, "frames " + frames);
 		return game;
 	}
@@ -148,12 +148,12 @@ public class LevelTests
 	public void PauseStopsTheClockAndMutesUntilResume()
 	{
 		using Game game = Race(1, 1, 1, frames: 80);
-		game.Run("click Pause", "frames 1");
+		game.Run("click PauseButton_PM", "frames 1");
 		string paused = Game.Text("TextTimeInput_TM");
 		game.Run("frames 30");
 		Assert.Equal(paused, Game.Text("TextTimeInput_TM"));
 		Assert.True(Time.timeScale == 0 && AudioListener.volume == 0 && Game.Shown("PauseMenuPanel"));
-		game.Run("click Resume", "frames 30");
+		game.Run("click ResumeButton_PM", "frames 30");
 		Assert.True(Time.timeScale == 1 && AudioListener.volume == 1 && !Game.Shown("PauseMenuPanel"));
 		Assert.Equal(int.Parse(paused) - 3, int.Parse(Game.Text("TextTimeInput_TM")));
 	}
@@ -163,9 +163,10 @@ public class LevelTests
 	{
 		using Game game = Race(1, 1, 1);
 		GameObject finish = Game.Object("LevelManager");
-		game.Run("click Steering");
+		Assert.Contains("steering wheel: on", game.Run("click Steering"));
 		Assert.True(RCC_Settings.instance.useSteeringWheelForSteering);
-		game.Run("click Restart");
+		Assert.StartsWith("Restart is not on the screen", game.Run("click Restart"));
+		game.Run("click PauseButton_PM", "click Restart");
 		Assert.Equal("0%", Game.Text("loadingSliderText"));
 		Assert.Contains("scene: Gawdar1", game.Run("frames 1"));
 		Assert.True(finish == null && Exists("LevelManager"));
@@ -173,8 +174,8 @@ public class LevelTests
 		game.Run("frames 5");
 		Assert.False(RCC_Settings.instance.useSteeringWheelForSteering);
 
-		Assert.Contains("scene: MainMenu", game.Run("click MainMenu", "frames 1"));
-		game.Run("click Level 1", "frames 1", "click Exit");
+		Assert.Contains("scene: MainMenu", game.Run("click PauseButton_PM", "click MainMenu", "frames 1"));
+		game.Run("click Level 1", "frames 1", "click PauseButton_PM", "click ExitButton_PM");
 		Assert.True(Engine.quit);
 	}
 

@@ -30,7 +30,7 @@ public class MenuTests
 	public void PlayShowsTheFirstVehicleWithLocksFromTheSave()
 	{
 		using Game game = new Game();
-		game.Run("click Play", "click VehicleRight", "click VehicleBack", "click Play");
+		game.Run("click Play", "click VehicleRightButton", "click VehicleBack", "click Play");
 		Assert.True(Game.Shown("VehicleSelectionPanel"));
 		Assert.False(Game.Shown("MainMenuPanel"));
 		Assert.Equal(new[] { "ImranQadir_ToyotaSurf" }, ShownOf("RacersVehicles"));
@@ -45,14 +45,15 @@ public class MenuTests
 		using Game game = new Game();
 		game.Run("click Play", item == "Location" ? "click SelectVehicle" : "show");
 		Assert.False(Game.Shown(item + "LeftButton"));
+		Assert.StartsWith(item + "LeftButton is not on the screen; buttons: " + item + "RightButton", game.Run("click " + item + "LeftButton"));
 		for (int i = 1; i < count; i++)
-			game.Run("click " + item + "Right");
+			game.Run("click " + item + "RightButton");
 		Assert.Equal(new[] { last }, ShownOf(carousel));
 		Assert.False(Game.Shown(item + "RightButton"));
-		game.Run("click " + item + "Left");
+		game.Run("click " + item + "LeftButton");
 		Assert.True(Game.Shown(item + "RightButton") && Game.Shown(item + "LeftButton"));
 		for (int i = 2; i < count; i++)
-			game.Run("click " + item + "Left");
+			game.Run("click " + item + "LeftButton");
 		Assert.False(Game.Shown(item + "LeftButton"));
 	}
 
@@ -60,12 +61,12 @@ public class MenuTests
 	public void SelectingAVehicleKeepsItOrSaysHowToUnlockIt()
 	{
 		using Game game = new Game();
-		game.Run("click Play", "click VehicleRight", "click VehicleRight", "click SelectVehicle");
+		game.Run("click Play", "click VehicleRightButton", "click VehicleRightButton", "click SelectVehicle");
 		Assert.Equal("Vehicle is LOCKED", Game.Text("UnlockAssetStatusText"));
 		Assert.Equal("Complete all \"GAWDAR\" levels with \"TOVOTA REWO\" to UNLOCK this VEHICLE.", Game.Text("HowToUnlockAssetText"));
 		Assert.True(Game.Shown("VehicleSelectionPanel"));
 
-		game.Run("click UnlockOk", "click VehicleLeft", "click SelectVehicle");
+		game.Run("click UnlockOk", "click VehicleLeftButton", "click SelectVehicle");
 		Assert.False(Game.Shown("UnlockMessagePanel"));
 		Assert.Equal(2, RuntimeAssetsManager.objRAManagerControl.selectedVehicleIndex);
 		using (BinaryReader file = new BinaryReader(File.OpenRead(Path.Combine(game.Folder, "PORJR_RAM.dat"))))
@@ -84,11 +85,11 @@ public class MenuTests
 	public void SelectingALocationOpensItsLevelsOrSaysHowToUnlockIt()
 	{
 		using Game game = new Game();
-		game.Run("click Play", "click SelectVehicle", "click LocationRight", "click SelectLocation");
+		game.Run("click Play", "click SelectVehicle", "click LocationRightButton", "click SelectLocation");
 		Assert.Equal("Location is LOCKED", Game.Text("UnlockAssetStatusText"));
 		Assert.Equal("Complete all \"GAWDAR\" levels with \"TOVOTA REWO\" to UNLOCK this LOCATION.", Game.Text("HowToUnlockAssetText"));
 
-		game.Run("click UnlockOk", "click LocationLeft", "click SelectLocation");
+		game.Run("click UnlockOk", "click LocationLeftButton", "click SelectLocation");
 		Assert.True(Game.Shown("GwadarLevelPanel"));
 		Assert.False(Game.Shown("LocationSelectionPanel") || Game.Shown("AbbotabadLevelPanel"));
 		Assert.Equal("Gawdar", RuntimeAssetsManager.objRAManagerControl.selectedLocationName);
@@ -99,10 +100,13 @@ public class MenuTests
 	public void LoadingALevelNeedsASelectionAndAnUnlockedLevel()
 	{
 		using Game game = new Game();
-		game.Run("click Level 1", "frames 1");
+		Object.FindObjectOfType<MainMenuScript>().LoadLevelButton(1);
+		game.Run("frames 1");
 		Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
-		game.Run("click Play", "click SelectVehicle", "click SelectLocation", "click Level 2");
+		game.Run("click Play", "click SelectVehicle", "click SelectLocation");
+		Assert.StartsWith("Level9 is not on the screen", game.Run("click Level 9"));
+		game.Run("click Level 2");
 		Assert.Equal("Level is LOCKED", Game.Text("UnlockAssetStatusText"));
 
 		game.Run("click UnlockOk", "click Level 1");
@@ -132,7 +136,7 @@ public class MenuTests
 	public void BackFromALevelOpensThePlayedLocationsLevels()
 	{
 		using Game game = new Game();
-		game.Run("click Play", "click SelectVehicle", "click SelectLocation", "click Level 1", "frames 1", "click Back", "frames 1");
+		game.Run("click Play", "click SelectVehicle", "click SelectLocation", "click Level 1", "frames 67", "hit Obstacle VehicleCollider", "frames 35", "click Back", "frames 1");
 		Assert.True(Game.Shown("GwadarLevelPanel"));
 		Assert.False(Game.Shown("MainMenuPanel"));
 	}

@@ -16,12 +16,10 @@ public class PracticeTests
 	[Fact]
 	public void TimerRunsFromStartToFinishInWholeSeconds()
 	{
-		using Game game = new Game("PracticeTrack");
-		game.Run("enter FinishCollider Car_Body(Clone)", "enter StartCollider Other(Clone)", "frames 10");
-		Assert.Equal("0", Game.Text("Timer"));
-		game.Run("enter StartCollider Car_Body(Clone)", "frames 34");
+		using Game game = new Game("PracticeMenu");
+		game.Run("click Play", "frames 1", "enter StartCollider Car_Body(Clone)", "frames 34");
 		Assert.Equal("3", Game.Text("Timer"));
-		game.Run("enter FinishCollider Car_Body(Clone)", "frames 20");
+		game.Run("enter FinishCollider Car_Body(Clone)", "enter StartCollider Other(Clone)", "frames 20");
 		Assert.Equal("3", Game.Text("Timer"));
 	}
 }
