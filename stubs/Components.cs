@@ -47,7 +47,7 @@ namespace UnityEngine
 	/// </summary>
 	public class ParticleSystem : Component
 	{
-		public float duration = 1;
+		float duration = 1;
 		public float lifetime = 1;
 		public bool enableEmission = true;
 		bool playing;
