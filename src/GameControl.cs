@@ -172,7 +172,7 @@ public class GameControl : MonoBehaviour
             {
                 objLevelsData.CholistanLevels[i] = objLevelsData_Old.CholistanLevels[i];
             }
-            for (int i = 0; i < NewLengthMagsi; i++)
+            for (int i = 0; i < OldLengthMagsi; i++)
             {
                 objLevelsData.JhalMagsiLevels[i] = objLevelsData_Old.JhalMagsiLevels[i];
             }

@@ -32,6 +32,7 @@ public class SaveTests
 		File.Delete(Path.Combine(game.Folder, "PORJR_GameProcedures.dat"));
 		LevelsData levels = new LevelsData();
 		levels.GwadarLevels[1] = true;
+		levels.JhalMagsiLevels = new[] { true, true, false, false };
 		VehiclesData vehicles = new VehiclesData { Vehicles = new[] { true, true, true, false } };
 		using (FileStream file = File.Create(Path.Combine(game.Folder, "PORJR_MainFile.dat")))
 		{
@@ -42,7 +43,7 @@ public class SaveTests
 
 		game.Start();
 
-		Assert.True(CommonFunctionalities.GetLevelStatus("Gawdar", 2));
+		Assert.True(CommonFunctionalities.GetLevelStatus("Gawdar", 2) && CommonFunctionalities.GetLevelStatus("JholMagsi", 2));
 		Assert.True(CommonFunctionalities.GetVehicleStatus(4));
 		Assert.False(CommonFunctionalities.GetVehicleStatus(3));
 		Assert.Equal(5, ((VehiclesData)Read(game.Folder)[1]).Vehicles.Length);
