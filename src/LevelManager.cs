@@ -355,7 +355,8 @@ public class LevelManager : MonoBehaviour
 	{
 		Debug.Log("TriggerEnter");
 		Debug.Log("Collider Name : " + other.name);
-		collisionCount++;
+		if (other.name == "Vehicle_Body_Collider(Clone)" && newVehicle.GetComponent<RCC_CarControllerV3>().canControl)
+			collisionCount++;
 		if (other.name == "Vehicle_Body_Collider(Clone)" && collisionCount == 1 && newVehicle.GetComponent<RCC_CarControllerV3>().canControl)
 		{
 			cpColliders = GameObject.FindGameObjectsWithTag("CheckPointCollider");

@@ -77,7 +77,8 @@ public class LevelTests
 	[Fact]
 	public void FinishSavesPointsUnlocksTheNextLevelAndShowsIt()
 	{
-		using Game game = Race(1, 1, 1);
+		using Game game = Race(1, 1, 1, frames: 30);
+		game.Run("enter LevelManager " + Car, "enter LevelManager Rock", "frames 36");
 		game.Run("enter startCollider " + Car, "frames 1", "enter CheckPoint2 " + Car, "frames 1", "enter CheckPoint3 " + Car, "frames 1", "enter LevelManager " + Car, "frames 25");
 		Assert.False(Game.Shown("PanelSuccess"));
 		game.Run("frames 10");
