@@ -487,7 +487,7 @@ public class LevelManager : MonoBehaviour
 							}
 							else
 							{
-								string tempVehicleReqdName = CommonFunctionalities.GetVehicleName(nextVehicleIndex);
+								string tempVehicleReqdName = CommonFunctionalities.GetVehicleName(currentLocationIndex + 1);
 								Debug.Log(tempVehicleReqdName + " Vehicle is required to unlock next Location.");
 
 								InfoMessageText.text = "Complete this level with \"" + tempVehicleReqdName.ToUpper() + "\" to unlock next Location.";

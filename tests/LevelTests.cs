@@ -107,6 +107,10 @@ public class LevelTests
 		Assert.True(info.enabled);
 		Assert.Equal("Complete this level with \"TOVOTA REWO\" to unlock next level.", info.text);
 		Assert.False(CommonFunctionalities.GetLevelStatus("Gawdar", 2));
+
+		using Game last = Race(3, 1, 5);
+		Drive(last);
+		Assert.Equal("Complete this level with \"TOVOTA REWO\" to unlock next Location.", Game.Text("InfoMessageText"));
 	}
 
 	[Fact]
