@@ -64,14 +64,16 @@ public class CollisionScript : MonoBehaviour
                     {
                         objAudioSource.PlayOneShot(AC_CPCollision, 0.7f);
                         Destroy(this.gameObject);
+                        this.gameObject.tag = "Untagged";
                         // Destroy is deferred to the end of the frame, so the name can still be
-                        // read here.
+                        // read here; the untagged checkpoint no longer counts as remaining.
                         Debug.Log("Check point destroyed : " + this.gameObject.name);
                     }
                     else if (cpCollidersArray[i - 1] == null)
                     {
                         objAudioSource.PlayOneShot(AC_CPCollision, 0.7f);
                         Destroy(this.gameObject);
+                        this.gameObject.tag = "Untagged";
                         Debug.Log("Check point destroyed : " + this.gameObject.name);
                     }
                     else

@@ -66,6 +66,7 @@ public class LevelTests
 		using Game game = Race(1, 1, 1);
 		game.Run("enter startCollider " + Car, "frames 1", "enter CheckPoint2 " + Car, "frames 1");
 		Assert.False(Exists("startCollider") || Exists("CheckPoint2"));
+		Assert.Equal("1", Game.Text("RemCheckPointInput_TM"));
 		Assert.True(Exists("CheckPoint3") && !RuntimeAssetsManager.objRAManagerControl.isLevelFail);
 
 		using Game again = Race(1, 1, 1);
