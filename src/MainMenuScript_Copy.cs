@@ -121,6 +121,7 @@ public class MainMenuScript_Copy : MonoBehaviour
 	void VehilceSwap()
 	{
 		Vehicles [vehicleCount].SetActive (true);
+		SelectedVehicle = Vehicles [vehicleCount];
 		for (int i = 0; i < Vehicles.Length; i++) {
 			if (i != vehicleCount) {
 				Vehicles [i].SetActive (false);
@@ -209,15 +210,19 @@ public class MainMenuScript_Copy : MonoBehaviour
 			switch (SelectedLocation.name) {
 			case "Gwadar":
 				GwadarLevelPanel.SetActive (true);	
+				SelectedLevel = GwadarLevelPanel;
 				break;
 			case "Cholistan" :
 				CholistanLevelPanel.SetActive (true);	
+				SelectedLevel = CholistanLevelPanel;
 				break;
 			case "Abbotabad":
 				AbbotabadLevelPanel.SetActive (true);
+				SelectedLevel = AbbotabadLevelPanel;
 				break;
 			case "JhalMagsi" :
 				JhalMagsiLevelPanel.SetActive (true);	
+				SelectedLevel = JhalMagsiLevelPanel;
 				break;
 			default:
 				LevelSelectionPanel.SetActive (false);
