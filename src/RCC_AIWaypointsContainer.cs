@@ -11,6 +11,9 @@ public class RCC_AIWaypointsContainer : MonoBehaviour {
 
         for (int i = 0; i < waypoints.Count; i++) {
 
+            if (!waypoints[i])
+                continue;
+
             Gizmos.color = new Color(0f, 1f, 1f, .3f);
             Gizmos.DrawSphere(waypoints[i].transform.position, 2);
             Gizmos.DrawWireSphere(waypoints[i].transform.position, 20);
