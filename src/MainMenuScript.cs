@@ -53,7 +53,7 @@ public class MainMenuScript : MonoBehaviour
 
 		vehicleCount = 0;
 		VehicleLeftButton.SetActive(false);
-		VehilceSwap ();
+		VehicleSwap ();
 
 
 
@@ -140,13 +140,13 @@ public class MainMenuScript : MonoBehaviour
 
 
 	//====================================================================
-	//	Vehilce Selection Methods
+	//	Vehicle Selection Methods
 	//====================================================================
 	public void VehicleRightButtonClick()
 	{
 		objAudioSource.PlayOneShot(ACButtonMusic, 0.7f);
 		vehicleCount++;
-		VehilceSwap ();
+		VehicleSwap ();
 
 		if (vehicleCount > 0) {
 			VehicleLeftButton.SetActive (true);
@@ -160,7 +160,7 @@ public class MainMenuScript : MonoBehaviour
 	{
 		objAudioSource.PlayOneShot(ACButtonMusic, 0.7f);
 		vehicleCount--;
-		VehilceSwap ();
+		VehicleSwap ();
 
 		if (vehicleCount < Vehicles.Length - 1) {
 			VehicleRightButton.SetActive (true);
@@ -207,7 +207,7 @@ public class MainMenuScript : MonoBehaviour
 		ResetLocationLockImages ();
 	}
 
-	void VehilceSwap()
+	void VehicleSwap()
 	{
 		Vehicles [vehicleCount].SetActive (true);
 		for (int i = 0; i < Vehicles.Length; i++) {
@@ -220,7 +220,7 @@ public class MainMenuScript : MonoBehaviour
 	void ResetVehicle()
 	{
 		vehicleCount = 0;
-		VehilceSwap ();
+		VehicleSwap ();
 		VehicleLeftButton.SetActive (false);
 		VehicleRightButton.SetActive (true);
 

@@ -37,7 +37,7 @@ public class MainMenuScript_Copy : MonoBehaviour
 
 		vehicleCount = 0;
 		VehicleLeftButton.SetActive(false);
-		VehilceSwap ();
+		VehicleSwap ();
 
 		locationCount = 0;
 		LocationLeftButton.SetActive (false);
@@ -84,7 +84,7 @@ public class MainMenuScript_Copy : MonoBehaviour
 	public void VehicleRightButtonClick()
 	{
 		vehicleCount++;
-		VehilceSwap ();
+		VehicleSwap ();
 
 		if (vehicleCount > 0) {
 			VehicleLeftButton.SetActive (true);
@@ -98,7 +98,7 @@ public class MainMenuScript_Copy : MonoBehaviour
 	public void VehicleLeftButtonClick()
 	{
 		vehicleCount--;
-		VehilceSwap ();
+		VehicleSwap ();
 
 		if (vehicleCount < Vehicles.Length - 1) {
 			VehicleRightButton.SetActive (true);
@@ -114,11 +114,11 @@ public class MainMenuScript_Copy : MonoBehaviour
 		vehicleCount = 0;
 		VehicleLeftButton.SetActive (false);
 		VehicleRightButton.SetActive (true);
-		VehilceSwap ();
+		VehicleSwap ();
 	}
 
 
-	void VehilceSwap()
+	void VehicleSwap()
 	{
 		Vehicles [vehicleCount].SetActive (true);
 		SelectedVehicle = Vehicles [vehicleCount];
@@ -135,7 +135,7 @@ public class MainMenuScript_Copy : MonoBehaviour
 	void ResetVehicle()
 	{
 		vehicleCount = 0;
-		VehilceSwap ();
+		VehicleSwap ();
 		VehicleLeftButton.SetActive (false);
 		VehicleRightButton.SetActive (true);
 
