@@ -496,7 +496,7 @@ public class LevelManager : MonoBehaviour
 						}
 
 					}
-					else if (selectedLocationIndex == 4)
+					else if (selectedLocationIndex == CommonFunctionalities.maxLocationIndex)
 					{
 						isFinalLevelUnlocked = true;
 					}

@@ -487,7 +487,7 @@ public class MainMenuScript : MonoBehaviour
 				GameObject gwadarLevels = GameObject.FindGameObjectWithTag ("GwadarLevels");
 				if (gwadarLevels != null) {
 
-					for (int levelIndex = 1; levelIndex <= 5; levelIndex++) {
+					for (int levelIndex = 1; levelIndex <= CommonFunctionalities.finalLevel; levelIndex++) {
 						GameObject level = gwadarLevels.transform.Find ("Level" + levelIndex).gameObject;
 
 						if (level != null) {
@@ -515,7 +515,7 @@ public class MainMenuScript : MonoBehaviour
 				GameObject abbotabadLevels = GameObject.FindGameObjectWithTag ("AbbotabadLevels");
 				if (abbotabadLevels != null) {
 
-					for (int levelIndex = 1; levelIndex <= 5; levelIndex++) {
+					for (int levelIndex = 1; levelIndex <= CommonFunctionalities.finalLevel; levelIndex++) {
 						GameObject level = abbotabadLevels.transform.Find ("Level" + levelIndex).gameObject;
 
 						if (level != null) {
@@ -543,7 +543,7 @@ public class MainMenuScript : MonoBehaviour
 				GameObject cholistanLevels = GameObject.FindGameObjectWithTag ("CholistanLevels");
 				if (cholistanLevels != null) {
 
-					for (int levelIndex = 1; levelIndex <= 5; levelIndex++) {
+					for (int levelIndex = 1; levelIndex <= CommonFunctionalities.finalLevel; levelIndex++) {
 						GameObject level = cholistanLevels.transform.Find ("Level" + levelIndex).gameObject;
 
 						if (level != null) {
@@ -571,7 +571,7 @@ public class MainMenuScript : MonoBehaviour
 				GameObject jhalMagsiLevels = GameObject.FindGameObjectWithTag ("JhalMagsiLevels");
 				if (jhalMagsiLevels != null) {
 
-					for (int levelIndex = 1; levelIndex <= 5; levelIndex++) {
+					for (int levelIndex = 1; levelIndex <= CommonFunctionalities.finalLevel; levelIndex++) {
 						GameObject level = jhalMagsiLevels.transform.Find ("Level" + levelIndex).gameObject;
 
 						if (level != null) {
@@ -610,7 +610,7 @@ public class MainMenuScript : MonoBehaviour
 		GameObject racersVehicles = GameObject.FindGameObjectWithTag ("RacersVehicles");
 		if (racersVehicles != null) {
 
-			for (int vehicleIndex = 1; vehicleIndex <= 5; vehicleIndex++) {
+			for (int vehicleIndex = 1; vehicleIndex <= CommonFunctionalities.maxVehicleIndex; vehicleIndex++) {
 
 				string vehicleName = CommonFunctionalities.GetVehicleAndDriverName (vehicleIndex);
 				GameObject vehicle = racersVehicles.transform.Find (vehicleName).gameObject;
@@ -644,7 +644,7 @@ public class MainMenuScript : MonoBehaviour
 		GameObject raceLocations = GameObject.FindGameObjectWithTag ("RaceLocations");
 		if (raceLocations != null) {
 
-			for (int locationIndex = 1; locationIndex < 5; locationIndex++) {
+			for (int locationIndex = 1; locationIndex <= CommonFunctionalities.maxLocationIndex; locationIndex++) {
 
 				string locationName = CommonFunctionalities.GetLocationName (locationIndex);
 				GameObject level = raceLocations.transform.Find (locationName).gameObject;
