@@ -206,8 +206,6 @@ public class LevelManager : MonoBehaviour
 				newVehicle.GetComponent<RCC_CarControllerV3>().canControl = true;
 				levelTime -= Time.deltaTime;
 
-				int intLevelTime = (int)Math.Round(levelTime);
-
 				TextTimeInput_TM.text = Math.Round(levelTime).ToString();
 				TextTimeInput_TM.color = Color.green;
 				playerTime += Time.deltaTime;
@@ -322,11 +320,8 @@ public class LevelManager : MonoBehaviour
 		{
 			RCC_Settings.instance.useSteeringWheelForSteering = false;
 
-			Vector3 tempSpawnPos = new Vector3();
-			Quaternion tempSpawnRot = new Quaternion();
-
-			tempSpawnPos = GameObject.FindGameObjectWithTag("VehicleSpawnPosition").transform.position;
-			tempSpawnRot = GameObject.FindGameObjectWithTag("VehicleSpawnPosition").transform.rotation;
+			Vector3 tempSpawnPos = GameObject.FindGameObjectWithTag("VehicleSpawnPosition").transform.position;
+			Quaternion tempSpawnRot = GameObject.FindGameObjectWithTag("VehicleSpawnPosition").transform.rotation;
 
 			if (CommonFunctionalities.GetVehicleStatus(selectedVehicleIndex) == true)
 			{
@@ -387,9 +382,7 @@ public class LevelManager : MonoBehaviour
 				TimeSpan timeSpan = TimeSpan.FromSeconds(tempTotalTime);
 				TextTotalTimeInput.text = timeSpan.ToString();
 
-				var levelTimeFloat = levelTime;
-
-				points = ((int)Math.Round(levelTimeFloat) * 10);
+				points = (int)Math.Round(levelTime) * 10;
 				TextPointsInput.text = points.ToString();
 
 				GameControl.Control.UpdatePoints(selectedLocationIndex, points);
@@ -410,7 +403,6 @@ public class LevelManager : MonoBehaviour
 
 				if (selectedLevelId < CommonFunctionalities.finalLevel)
 				{
-					int currentLevel = selectedLevelId;
 					int nextLevel = selectedLevelId + 1;
 					bool isNextLevelAllowed = false;
 
@@ -768,8 +760,7 @@ public class LevelManager : MonoBehaviour
 	IEnumerator LoadMainMenu()
 	{
 		RuntimeAssetsManager.objRAManagerControl.isLevelFail = false; 
-        AsyncOperation operation = null;
-		operation = SceneManager.LoadSceneAsync("MainMenu");
+		AsyncOperation operation = SceneManager.LoadSceneAsync("MainMenu");
 
 		LoadingCanvas.SetActive(true);
 
@@ -784,8 +775,7 @@ public class LevelManager : MonoBehaviour
 
 	IEnumerator RestartLevel(string location, int levelId)
 	{
-		AsyncOperation operation = null;
-		operation = SceneManager.LoadSceneAsync(location + levelId);
+		AsyncOperation operation = SceneManager.LoadSceneAsync(location + levelId);
 
 		LoadingCanvas.SetActive(true);
 

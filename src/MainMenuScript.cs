@@ -387,8 +387,7 @@ public class MainMenuScript : MonoBehaviour
 
 	IEnumerator LoadingScene_Co(string location, int levelId)
 	{
-		AsyncOperation operation = null;
-		operation = SceneManager.LoadSceneAsync (location +  levelId);
+		AsyncOperation operation = SceneManager.LoadSceneAsync (location +  levelId);
 		ResetMainMenuCanvas (0);
 		LoadingCanvas.SetActive (true);
 
