@@ -646,11 +646,11 @@ public class MainMenuScript : MonoBehaviour
 			for (int locationIndex = 1; locationIndex <= CommonFunctionalities.maxLocationIndex; locationIndex++) {
 
 				string locationName = CommonFunctionalities.GetLocationName (locationIndex);
-				GameObject level = raceLocations.transform.Find (locationName).gameObject;
+				GameObject location = raceLocations.transform.Find (locationName).gameObject;
 
-				if (level != null) {
-					locker = level.transform.Find ("Locker").gameObject;
-					unlocker = level.transform.Find ("Unlocker").gameObject;
+				if (location != null) {
+					locker = location.transform.Find ("Locker").gameObject;
+					unlocker = location.transform.Find ("Unlocker").gameObject;
 
 					if (CommonFunctionalities.GetLocationStatus (locationIndex)) {
 						unlocker.SetActive (true);
